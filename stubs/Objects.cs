@@ -100,10 +100,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>() where T : Component{
-            return gameObject.GetComponent<T>();
-        }
-
         internal Component CopyTo(GameObject owner){
             Component copy = (Component)MemberwiseClone();
             copy.gameObject = owner;
