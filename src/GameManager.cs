@@ -182,7 +182,11 @@ public class GameManager : MonoBehaviour
 
     public void PauseGame(){
         // Pause reuses the gameOver flag, so every script that checks GameOver also stops; both
-        // flags are toggled to stay paired.
+        // flags are toggled to stay paired. On the start menu or after game over there is nothing
+        // to pause, and toggling the flag there would start the game behind the menu.
+        if(gameOver){
+            return;
+        }
         gameOver = !gameOver;
         pauseMenu.SetActive(true);
         StopGame = !StopGame;
