@@ -75,6 +75,7 @@ public class Pool
          // ToArray takes a copy because ReleaseObject changes usingList while the loop runs.
          foreach(GameObject item in usingList.ToArray()){
             ReleaseObject(item);
+            item.SetActive(false);
         }
     }
 }
