@@ -54,8 +54,8 @@ public class PlayerSkill : MonoBehaviour
         }
 
         // The descent runs at twice the jump speed until the ball is back at or below the height
-        // it started from.
-        while(transform.position.y > floorY){
+        // it started from, or touches the ground again.
+        while(transform.position.y > floorY && !onGround){
             body.velocity = Vector3.down * 2 * jumpSpeed;
             yield return null;
         }
