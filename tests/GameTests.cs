@@ -60,6 +60,10 @@ public class GameTests
         Assert.True(manager.startMenu.activeInHierarchy);
         Assert.Null(GameObject.Find("Game"));
         Assert.True(manager.GameOver);
+        Input.PressKey(KeyCode.Escape);
+        Frames(2);
+        Assert.True(manager.GameOver);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
         manager.StartGame();
         Assert.False(manager.startMenu.activeInHierarchy);
         Assert.True(manager.playerInfo.activeInHierarchy);
@@ -218,7 +222,9 @@ public class GameTests
         }
         Assert.Equal((manager.maxMP, true, 1f), (manager.MP, manager.fullMP, manager.imageMP.fillAmount));
         Input.PressKey(KeyCode.Space);
-        Frames(100);
+        Frames(1);
+        Touch(player, ground, "OnCollisionExit");
+        Frames(99);
         Assert.Equal(0f, manager.imageMP.fillAmount);
         Assert.InRange(player.transform.position.y, 19, 21);
         Assert.Equal(Vector3.zero, body.velocity);
@@ -285,6 +291,7 @@ public class GameTests
         pools.allPoolDic[path].maxCount = 1;
         Assert.Null(pools.GetObjectFormPool(path));
         pools.ReturnAllPoor();
+        Assert.False(first.activeInHierarchy);
         manager.GameOver = true;
         Assert.Null(pools.GetObjectFormPool(path));
         manager.GameOver = false;
